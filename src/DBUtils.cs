@@ -1,5 +1,3 @@
-using Autodesk.AdvanceSteel.CADAccess;
-using Autodesk.AdvanceSteel.DatabaseAccess;
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using System;
 using System.Collections.Generic;

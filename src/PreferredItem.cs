@@ -1,6 +1,4 @@
 using ASRepository;
-using ASSettings;
-using DBUtils;
 using System;
 using System.Reflection;
 using Window = System.Windows.Window;
