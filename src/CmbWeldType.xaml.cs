@@ -1,6 +1,5 @@
 using DotNetRoots.BaseControls.Utils;
 using ASRepository;
-using DBUtils;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -91,7 +90,7 @@ namespace ASControls
 
     public int SelectedItemKey { get => _selItemKey; set => _selItemKey = value; }
 
-    private void ItemSelected(object sender, ASTreeItemSelectedEventArgs e)
+    private void ItemSelected(object sender, SelectedEventArgs e)
     {
       if (e.Value != null)
       {
