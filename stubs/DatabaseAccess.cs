@@ -1,6 +1,7 @@
 // Stands in for the host CAD program's API: its database, read from the DataSet XML file that the
 // environment variable ASCONTROLS_DATABASE names, on each call.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
@@ -40,15 +41,20 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
 
     public int getPreferredSizesCategoryAssignmentCount(int categoryID)
     {
-      return AstorBase.Instance.ReadTable("PreferredSizesCategoryAssignment").Select().Count(row => (int)row["CategoryID"] == categoryID);
+      return AssignedTypes(categoryID).Count();
+    }
+
+    public void getPreferredSizesCategoryAssignment(int categoryID, int index, out int typeID)
+    {
+      typeID = AssignedTypes(categoryID).ElementAt(index);
     }
 
     /// <summary>
-    /// The type id of the category's assignment at the given index, in the order of the file.
+    /// The type ids assigned to a category, in the order of the file.
     /// </summary>
-    public void getPreferredSizesCategoryAssignment(int categoryID, int index, out int typeID)
+    private static IEnumerable<int> AssignedTypes(int categoryID)
     {
-      typeID = AstorBase.Instance.ReadTable("PreferredSizesCategoryAssignment").Select().Where(row => (int)row["CategoryID"] == categoryID).Select(row => (int)row["TypeID"]).ElementAt(index);
+      return AstorBase.Instance.ReadTable("PreferredSizesCategoryAssignment").Select().Where(row => (int)row["CategoryID"] == categoryID).Select(row => (int)row["TypeID"]);
     }
 
     public DataTable GetPreferredSizesItems()
