@@ -21,10 +21,12 @@ namespace ASControls
 
     /// <summary>
     /// Subscribing after FillCombo keeps any selection made during the fill from reaching
-    /// ItemSelected.
+    /// ItemSelected. Loaded comes again each time the combo is loaded again, so the handler is
+    /// taken off first and stays subscribed once.
     /// </summary>
     private void WeldComboBox_Loaded(object sender, RoutedEventArgs e)
     {
+      Selected -= ItemSelected;
       FillCombo();
 
       Selected += ItemSelected;
@@ -34,6 +36,8 @@ namespace ASControls
     {
       try
       {
+        _weldsData.Clear();
+        _preferredWeldsData.Clear();
         foreach (System.Data.DataRow row in AstorBase.Instance.ReadTable("WeldType").Rows)
         {
           // Column 0 must hold an int key and column 1 a string. Any other type throws and ends
