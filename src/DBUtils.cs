@@ -93,6 +93,9 @@ namespace ASControls
 
             // get category count
             int assignmentCount = DatabaseAccess.AstorCurrentAddIn.Instance.getPreferredSizesCategoryAssignmentCount(categoryID);
+            // A category with no assigned types has no preferred items.
+            if (assignmentCount == 0)
+                return keys;
 
             for (int i = 0; i < assignmentCount; ++i)
             {
@@ -130,6 +133,8 @@ namespace ASControls
 
             // get category count
             int assignmentCount = DatabaseAccess.AstorCurrentAddIn.Instance.getPreferredSizesCategoryAssignmentCount(categoryID);
+            if (assignmentCount == 0)
+                return;
 
             for (int i = 0; i < assignmentCount; ++i)
             {
