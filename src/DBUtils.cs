@@ -51,9 +51,9 @@ namespace ASControls
                     if (profiles.Count == 0)
                     {
                         // get info from region
-                        object regionKeyObj = ASSettingsDB.Instance.GetValue("HKEY_LOCAL_MACHINE\\DataBase\\", "Region Key", "").ToString();
+                        string regionKeyText = ASSettingsDB.Instance.GetValue("HKEY_LOCAL_MACHINE\\DataBase\\", "Region Key", "").ToString();
                         int regionKey;
-                        if (regionKeyObj != null && int.TryParse(regionKeyObj.ToString(), out regionKey))
+                        if (regionKeyText != null && int.TryParse(regionKeyText, out regionKey))
                         {
                             String statusText; String planNumber;
                             DataTable dtProfiles = DatabaseAccess.AstorCurrentAddIn.Instance.getPreferredSizesProfiles(regionKey, out statusText, out planNumber);
