@@ -72,10 +72,10 @@ namespace ASControls
 
         SetComboItems(_weldsData, _preferredWeldsData);
         // select last edited
-        var item_ = _weldsData.FindLast(x => x.Key == _selItemKey);
+        var lastSelected = _weldsData.FindLast(x => x.Key == _selItemKey);
         // With the default key of -1, SelectedItemKey must be set before loading for an item to be
         // selected.
-        SelectItem(item_);
+        SelectItem(lastSelected);
 
       }
       catch (Exception e)
